@@ -1,0 +1,9 @@
+namespace QuabeLio.Models
+{
+    public class LatLong
+    {
+        public double Lat { get; set; }
+
+        public double Lng { get; set; }
+    }
+}

@@ -116,7 +116,7 @@ namespace QuabeLio.Views
                 }
 
 
-                Global.url = "https://ws.backend.example/service.asmx"; // Servidor Ativo
+                Global.url = Environment.GetEnvironmentVariable("QUABELIO_URL") ?? "https://ws.backend.example/service.asmx"; // Servidor Ativo
                 if (Global.Teste == "1")
                 {
                     Global.url = "https://ws-test.backend.example/service.asmx"; // Servidor Teste

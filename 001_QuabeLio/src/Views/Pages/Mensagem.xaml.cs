@@ -1,4 +1,3 @@
-using QuabeLio.Infraestructure;
 using QuabeLio.Views.Pages;
 using Newtonsoft.Json;
 using SkiaSharp;

@@ -1,4 +1,4 @@
-using MyGarden.Controls;
+using QuabeLio.Controls;
 using System;
 using System.IO;
 using System.Net;

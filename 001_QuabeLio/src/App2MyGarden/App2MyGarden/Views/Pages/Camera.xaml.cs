@@ -83,7 +83,7 @@ namespace QuabeLio.Views.Pages
         }
         public void EnviarFotoPorFtpAsync(object sender, EventArgs e)
         {
-            string ftpServerUrl = "ftp://files.upload.example/";
+            string ftpServerUrl = Environment.GetEnvironmentVariable("QUABELIO_FTP") ?? "ftp://files.upload.example/";
             // Usuário e Senha do FTP
             string ftpUsername = "";
             string ftpPassword = "";

@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace QuabeLio.Controls
+{
+    public class XEntry : Entry
+    {
+    }
+}

@@ -1,0 +1,72 @@
+// Stand-in for Xamarin.Essentials (not served by the NuGet registry here): the phone's GPS reads
+// QUABELIO_LOCATION, its camera "takes" the file QUABELIO_PHOTO names, its browser prints the address.
+using System;
+using System.Globalization;
+using System.IO;
+using System.Threading.Tasks;
+
+namespace Xamarin.Essentials
+{
+    public class Location
+    {
+        public Location(double latitude, double longitude)
+        {
+            Latitude = latitude;
+            Longitude = longitude;
+        }
+
+        public double Latitude { get; set; }
+        public double Longitude { get; set; }
+    }
+
+    public static class Geolocation
+    {
+        // "lat,lon" in invariant culture; unset: no fix.
+        public static Task<Location> GetLocationAsync()
+        {
+            string setting = Environment.GetEnvironmentVariable("QUABELIO_LOCATION");
+            if (string.IsNullOrEmpty(setting))
+            {
+                return Task.FromResult<Location>(null);
+            }
+            string[] parts = setting.Split(',');
+            return Task.FromResult(new Location(double.Parse(parts[0], CultureInfo.InvariantCulture), double.Parse(parts[1], CultureInfo.InvariantCulture)));
+        }
+    }
+
+    public class FileResult
+    {
+        public FileResult(string fullPath)
+        {
+            FullPath = fullPath;
+        }
+
+        public string FullPath { get; }
+
+        public Task<Stream> OpenReadAsync()
+        {
+            return Task.FromResult<Stream>(File.OpenRead(FullPath));
+        }
+    }
+
+    public static class MediaPicker
+    {
+        // Unset: the user cancelled the camera.
+        public static Task<FileResult> CapturePhotoAsync()
+        {
+            string photo = Environment.GetEnvironmentVariable("QUABELIO_PHOTO");
+            return Task.FromResult(string.IsNullOrEmpty(photo) ? null : new FileResult(photo));
+        }
+    }
+
+    public enum BrowserLaunchMode { SystemPreferred, External }
+
+    public static class Browser
+    {
+        public static Task OpenAsync(Uri uri, BrowserLaunchMode launchMode)
+        {
+            Console.WriteLine("Browser: " + uri);
+            return Task.CompletedTask;
+        }
+    }
+}

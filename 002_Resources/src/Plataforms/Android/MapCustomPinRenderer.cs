@@ -6,15 +6,14 @@ using Android.Gms.Maps;
 using Android.Gms.Maps.Model;
 using Android.Graphics;
 using QuabeLio.Droid;
-using QuabeLio.Helpers;
-using QuabeLio.User;
+using QuabeLio.Controls;
 using Xamarin.Forms;
 using Xamarin.Forms.Maps;
 using Xamarin.Forms.Maps.Android;
 using Xamarin.Forms.Platform.Android;
 using static Android.Gms.Maps.GoogleMap;
 
-[assembly: ExportRenderer(typeof(TripMap), typeof(MapCustomPinRenderer))]
+[assembly: ExportRenderer(typeof(MapCustomPin), typeof(MapCustomPinRenderer))]
 namespace QuabeLio.Droid
 {
     public class MapCustomPinRenderer : MapRenderer

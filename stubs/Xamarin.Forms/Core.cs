@@ -12,7 +12,7 @@ using System.Windows.Input;
 
 namespace Xamarin.Forms
 {
-    public enum BindingMode { Default, TwoWay, OneWay, OneWayToSource, OneTime }
+    public enum BindingMode { OneWay, TwoWay }
 
     public sealed class BindableProperty
     {
@@ -345,16 +345,12 @@ namespace Xamarin.Forms
     public class TapGestureRecognizer : IGestureRecognizer
     {
         public ICommand Command { get; set; }
-        public object CommandParameter { get; set; }
 
         public event EventHandler Tapped;
 
         internal void SendTapped(View sender)
         {
-            if (Command != null && Command.CanExecute(CommandParameter))
-            {
-                Command.Execute(CommandParameter);
-            }
+            Command?.Execute(null);
             Tapped?.Invoke(sender, EventArgs.Empty);
         }
     }
@@ -555,7 +551,6 @@ namespace Xamarin.Forms
         public double A { get; }
 
         public static readonly Color White = new Color(1, 1, 1, 1);
-        public static readonly Color Black = new Color(0, 0, 0, 1);
         public static readonly Color Transparent = new Color(1, 1, 1, 0);
 
         // #RRGGBB or #AARRGGBB
@@ -653,25 +648,14 @@ namespace Xamarin.Forms.Maps
 {
     public struct Position
     {
-        public Position(double latitude, double longitude)
-        {
-            Latitude = latitude;
-            Longitude = longitude;
-        }
-
-        public double Latitude { get; }
-        public double Longitude { get; }
     }
 
     public class Pin
     {
-        public string Label { get; set; }
-        public Position Position { get; set; }
     }
 
     public class Map : View
     {
         public bool IsShowingUser { get; set; }
-        public IList<Pin> Pins { get; } = new List<Pin>();
     }
 }

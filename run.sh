@@ -5,8 +5,8 @@ set -e
 cd "$(dirname "$0")"
 construcao=$(dotnet build QuabeLio.sln -nologo -v q) || { echo "$construcao" >&2; exit 1; }
 
-porta_soap=${QUABELIO_SOAP_PORT:-8085}
-porta_ftp=${QUABELIO_FTP_PORT:-2121}
+porta_soap=8085
+porta_ftp=2121
 mkdir -p .run/ftp
 dotnet stubs/Backend/bin/Debug/net10.0/Backend.dll "http://127.0.0.1:$porta_soap/" &
 servico=$!

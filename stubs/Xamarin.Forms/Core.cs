@@ -95,6 +95,11 @@ namespace Xamarin.Forms
 
         internal virtual IEnumerable<Element> ChildElements => Enumerable.Empty<Element>();
 
+        internal static IEnumerable<Element> Only(Element child)
+        {
+            return child == null ? Enumerable.Empty<Element>() : new[] { child };
+        }
+
         public T FindByName<T>(string name) where T : class
         {
             return NameScope != null && NameScope.TryGetValue(name, out object value) ? (T)value : null;
@@ -176,7 +181,7 @@ namespace Xamarin.Forms
     public class ContentView : Layout
     {
         public View Content { get; set; }
-        internal override IEnumerable<Element> ChildElements => new Element[] { Content }.Where(c => c != null);
+        internal override IEnumerable<Element> ChildElements => Only(Content);
     }
 
     public class Frame : ContentView
@@ -385,7 +390,7 @@ namespace Xamarin.Forms
     public class ViewCell : Cell
     {
         public View View { get; set; }
-        internal override IEnumerable<Element> ChildElements => new Element[] { View }.Where(c => c != null);
+        internal override IEnumerable<Element> ChildElements => Only(View);
     }
 
     public abstract class TableSectionBase<T> : Element where T : Element
@@ -417,7 +422,7 @@ namespace Xamarin.Forms
     public class TableView : View
     {
         public TableRoot Root { get; set; }
-        internal override IEnumerable<Element> ChildElements => new Element[] { Root }.Where(c => c != null);
+        internal override IEnumerable<Element> ChildElements => Only(Root);
     }
 
     public interface INavigation
@@ -446,7 +451,7 @@ namespace Xamarin.Forms
     public class ContentPage : Page
     {
         public View Content { get; set; }
-        internal override IEnumerable<Element> ChildElements => new Element[] { Content }.Where(c => c != null);
+        internal override IEnumerable<Element> ChildElements => Only(Content);
     }
 
     public class NavigationPage : Page, INavigation
@@ -471,7 +476,7 @@ namespace Xamarin.Forms
     public class FlyoutPage : Page
     {
         public Page Detail { get; set; }
-        internal override IEnumerable<Element> ChildElements => new Element[] { Detail }.Where(c => c != null);
+        internal override IEnumerable<Element> ChildElements => Only(Detail);
     }
 
     public class Application : Element

@@ -91,14 +91,7 @@ namespace Xamarin.Forms.Xaml
                 }
                 foreach (object value in child.Elements().Select(Create))
                 {
-                    if (property.CanWrite)
-                    {
-                        property.SetValue(instance, value);
-                    }
-                    else
-                    {
-                        Add(property.GetValue(instance), value);
-                    }
+                    Assign(instance, property, value);
                 }
             }
         }
@@ -111,13 +104,22 @@ namespace Xamarin.Forms.Xaml
             {
                 Add(instance, child);
             }
-            else if (property.CanWrite)
+            else
             {
-                property.SetValue(instance, child);
+                Assign(instance, property, child);
+            }
+        }
+
+        // A writable property takes the value; a collection property gets it added.
+        static void Assign(object instance, PropertyInfo property, object value)
+        {
+            if (property.CanWrite)
+            {
+                property.SetValue(instance, value);
             }
             else
             {
-                Add(property.GetValue(instance), child);
+                Add(property.GetValue(instance), value);
             }
         }
 

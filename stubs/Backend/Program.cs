@@ -1,4 +1,4 @@
-// Stand-in for the office's SOAP web service: Backend PREFIX [DATA_FILE], e.g. http://127.0.0.1:8085/
+// Stand-in for the office's SOAP web service: Backend PREFIX (its data file dados.xml beside it), e.g. http://127.0.0.1:8085/
 using System;
 using System.IO;
 using System.Threading;
@@ -9,8 +9,7 @@ namespace QuabeLio.Backend
     {
         public static void Main(string[] args)
         {
-            string dados = args.Length > 1 ? args[1] : Path.Combine(AppContext.BaseDirectory, "dados.xml");
-            new Servico(dados, Console.Out).Iniciar(args[0]);
+            new Servico(Path.Combine(AppContext.BaseDirectory, "dados.xml"), Console.Out).Iniciar(args[0]);
             Console.WriteLine("Serviço SOAP em " + args[0]);
             Thread.Sleep(Timeout.Infinite);
         }

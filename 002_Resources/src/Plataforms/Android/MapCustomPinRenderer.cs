@@ -91,6 +91,10 @@ namespace QuabeLio.Droid
 
             Device.StartTimer(TimeSpan.FromSeconds(5), () =>
             {
+                if (googleMap != map)
+                {
+                    return false; // O mapa foi fechado ou substituído: parar a chamada recorrente.
+                }
                 motoristaMarker.Position = new Android.Gms.Maps.Model.LatLng(Global.LatUser, Global.LongUser);
                 return true; // Retorne true para continuar a chamada recorrente.
 
@@ -98,6 +102,11 @@ namespace QuabeLio.Droid
 
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            googleMap = null; // Para o temporizador do marcador do motorista
+            base.Dispose(disposing);
+        }
 
     }
 }

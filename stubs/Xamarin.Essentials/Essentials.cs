@@ -1,5 +1,6 @@
 // Stand-in for Xamarin.Essentials (not served by the NuGet registry here): the phone's GPS reads
-// QUABELIO_LOCATION, its camera "takes" the file QUABELIO_PHOTO names, its browser prints the address.
+// QUABELIO_LOCATION, its camera "takes" the file QUABELIO_PHOTO names, its browser prints the address,
+// its keystore-backed SecureStorage keeps each value in a file under LocalApplicationData.
 using System;
 using System.Globalization;
 using System.IO;
@@ -56,6 +57,27 @@ namespace Xamarin.Essentials
         {
             string photo = Environment.GetEnvironmentVariable("QUABELIO_PHOTO");
             return Task.FromResult(string.IsNullOrEmpty(photo) ? null : new FileResult(photo));
+        }
+    }
+
+    public static class SecureStorage
+    {
+        static string PathOf(string key)
+        {
+            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "SecureStorage", key);
+        }
+
+        // Null when nothing was kept under that key.
+        public static Task<string> GetAsync(string key)
+        {
+            return Task.FromResult(File.Exists(PathOf(key)) ? File.ReadAllText(PathOf(key)) : null);
+        }
+
+        public static Task SetAsync(string key, string value)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(PathOf(key)));
+            File.WriteAllText(PathOf(key), value);
+            return Task.CompletedTask;
         }
     }
 

@@ -1,5 +1,9 @@
+using System;
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using QuabeLio.Models;
+using SQLite;
 using Xunit;
 
 namespace QuabeLio.Tests
@@ -21,7 +25,13 @@ namespace QuabeLio.Tests
             Assert.StartsWith("\n== Principal", UltimoEcra(Usar(Entrar101)));
             Assert.Equal(("1", "501234567", "101"), (Global.Empresa, Global.Contribuinte, Global.Utilizador));
             Assert.Contains("[serviço] Access Utilizador=101", Diario);
-            Assert.Contains("[entryUtilizador] ID: 101\n", Usar());
+            string seguinte = Usar();
+            Assert.Contains("[entryUtilizador] ID: 101\n", seguinte);
+            Assert.Contains("[entrySenha] PIN: ****\n", seguinte);
+            using (var bd = new SQLiteConnection(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "UserDatabase_v2.db3")))
+            {
+                Assert.Equal(("101", ""), bd.Table<LoginModel>().Select(u => (u.UserName, u.SenhaAntiga)).Single());
+            }
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Net;
 using System.Xml.Linq;
+using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System.Xml;
@@ -41,7 +42,7 @@ namespace QuabeLio.Views
             if (usuario != null)
             {
                 entryUtilizador.Text = usuario.UserName;  // ✅ Preenche o campo
-                entrySenha.Text = usuario.SenhaAntiga;    // ✅ Preenche o campo
+                entrySenha.Text = await SecureStorage.GetAsync("SenhaAntiga");    // ✅ Preenche o campo
             }
         }
 
@@ -125,11 +126,9 @@ namespace QuabeLio.Views
 
                 HttpWebRequest webRequest = Sopa.CreateWebRequestPOST(Global.url, "http://api.backend.example/Access");
                 Sopa.InsertSoapEnvelopeIntoWebRequest(soapEnvelopeXml, webRequest);
-                IAsyncResult asyncResult = webRequest.BeginGetResponse(null, null);
-                asyncResult.AsyncWaitHandle.WaitOne();
                 string soapResult;
 
-                using (StreamReader rd = new StreamReader(webRequest.EndGetResponse(asyncResult).GetResponseStream()))
+                using (StreamReader rd = new StreamReader((await webRequest.GetResponseAsync()).GetResponseStream()))
                 {
                     soapResult = rd.ReadToEnd();
                 }
@@ -146,9 +145,9 @@ namespace QuabeLio.Views
 
                 await _database.SaveUserAsync(new Models.LoginModel
                 {
-                    UserName = user,
-                    SenhaAntiga = password
+                    UserName = user
                 });
+                await SecureStorage.SetAsync("SenhaAntiga", password);
 
                 Senha = "";
                 Sopa.FecharSoap(webRequest);

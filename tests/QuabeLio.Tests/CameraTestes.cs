@@ -75,6 +75,18 @@ namespace QuabeLio.Tests
         }
 
         [Fact]
+        public void FotoQueNaoChegaAoFtpAvisaEFicaParaReenviar()
+        {
+            Environment.SetEnvironmentVariable("QUABELIO_PHOTO", Path.Combine(AppContext.BaseDirectory, "foto.jpg"));
+            Environment.SetEnvironmentVariable("QUABELIO_FTP", $"ftp://127.0.0.1:{PortaLivre()}/");
+            string saida = Usar(AbrirOS1002.Concat(new[] { "tap Enviar", "" }).ToArray());
+            Assert.Contains("** Erro: A foto não foi enviada. Tente de novo, por favor. [OK]", saida);
+            Assert.DoesNotContain("Deseja tirar outra foto?", saida);
+            Assert.Contains("<imagem stream>\n", UltimoEcra(saida));
+            Assert.Contains("(Enviar)\n", UltimoEcra(saida));
+        }
+
+        [Fact]
         public void CameraCanceladaNadaEnvia()
         {
             string ecra = UltimoEcra(Usar(AbrirOS1002.Concat(new[] { "tap Enviar" }).ToArray()));

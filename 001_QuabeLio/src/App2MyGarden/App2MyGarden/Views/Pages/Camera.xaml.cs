@@ -4,6 +4,7 @@ using Xamarin.Forms.Xaml;
 using Xamarin.Essentials;
 using System.IO;
 using System.Net;
+using System.Threading.Tasks;
 using SkiaSharp;
 
 namespace QuabeLio.Views.Pages
@@ -51,7 +52,11 @@ namespace QuabeLio.Views.Pages
         }
         async void Enviar(object sender, EventArgs e)
         {
-                EnviarFotoPorFtpAsync(sender, e);
+                if (!await EnviarFotoPorFtpAsync(sender, e))
+                {
+                    await DisplayAlert("Erro", "A foto não foi enviada. Tente de novo, por favor.", "OK");
+                    return;
+                }
                 resultImage.Source = null;
 
             // Aparece mensagem de confirmação e guarda a escolha em Result
@@ -81,7 +86,7 @@ namespace QuabeLio.Views.Pages
             fotosection.IsVisible = true;
             CameraButton(sender, e);
         }
-        public void EnviarFotoPorFtpAsync(object sender, EventArgs e)
+        public async Task<bool> EnviarFotoPorFtpAsync(object sender, EventArgs e)
         {
             string ftpServerUrl = Environment.GetEnvironmentVariable("QUABELIO_FTP") ?? "ftp://files.upload.example/";
             // Usuário e Senha do FTP
@@ -97,7 +102,7 @@ namespace QuabeLio.Views.Pages
                 if (imageArrayToSend == null || imageArrayToSend.Length == 0)
                 {
                     // Lógica para lidar com o caso em que os bytes da imagem são nulos ou vazios
-                    return;
+                    return false;
                 }
 
                 // Crie uma solicitação de upload FTP
@@ -108,19 +113,21 @@ namespace QuabeLio.Views.Pages
                 request.Credentials = new NetworkCredential(ftpUsername, ftpPassword);
 
                 // Enviar a imagem para o servidor FTP
-                using (Stream requestStream = request.GetRequestStream())
+                using (Stream requestStream = await request.GetRequestStreamAsync())
                 {
-                    requestStream.Write(imageArrayToSend, 0, imageArrayToSend.Length);
+                    await requestStream.WriteAsync(imageArrayToSend, 0, imageArrayToSend.Length);
                 }
 
-                // Obter a resposta do servidor FTP (opcional)
-                FtpWebResponse response = (FtpWebResponse)request.GetResponse();
+                // Obter a resposta do servidor FTP
+                FtpWebResponse response = (FtpWebResponse)await request.GetResponseAsync();
                 response.Close();
+                return true;
             }
             catch (Exception erro)
             {
                 Console.WriteLine("Erro: " + erro.Message);
                 // Tratar o erro de acordo com a lógica do aplicativo
+                return false;
             }
         }
 

@@ -34,10 +34,10 @@ namespace QuabeLio
                 Global.LatUser = location.Latitude;
                 Global.LongUser = location.Longitude;
 
-                XmlDocument soapEnvelopeXml = Sopa.CreateSoapEnvelope(Sopa.Envelope($"<Mob xmlns='http://api.service.example/'><Session>{Global.Sessao}</Session><job><xml ComId='{Sopa.Guido()}'><Action>Trans.Location</Action><Version>1.0</Version><Empresa>{Global.Empresa}</Empresa><User>{Global.Utilizador}</User><X>{Global.LatUser}</X><Y>{Global.LongUser}</Y></xml></job></Mob>"));
+                XmlDocument soapEnvelopeXml = Sopa.CreateSoapEnvelope(Sopa.Envelope(FormattableString.Invariant($"<Mob xmlns='http://api.service.example/'><Session>{Global.Sessao}</Session><job><xml ComId='{Sopa.Guido()}'><Action>Trans.Location</Action><Version>1.0</Version><Empresa>{Global.Empresa}</Empresa><User>{Global.Utilizador}</User><X>{Global.LatUser}</X><Y>{Global.LongUser}</Y></xml></job></Mob>")));
                 HttpWebRequest webRequest = Sopa.CreateWebRequestPOST(Global.url, "http://api.service.example/Mob");
                 Sopa.InsertSoapEnvelopeIntoWebRequest(soapEnvelopeXml, webRequest);
-                webRequest.BeginGetResponse(null, null).AsyncWaitHandle.WaitOne();
+                (await webRequest.GetResponseAsync()).Close();
                 Sopa.FecharSoap(webRequest);
             }
             catch (Exception ex)

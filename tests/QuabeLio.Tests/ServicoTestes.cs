@@ -46,7 +46,7 @@ namespace QuabeLio.Tests
         public void APosicaoVaiLogoAposOLoginEDepoisNoTemporizador()
         {
             Depois("#espera 11");
-            Assert.Equal(2, Regex.Matches(Diario, @"Trans\.Location .*User=101 X=38,7223 Y=-9,1393").Count);
+            Assert.Equal(2, Regex.Matches(Diario, @"Trans\.Location .*User=101 X=38\.7223 Y=-9\.1393").Count);
             Assert.Equal((38.7223, -9.1393), (Global.LatUser, Global.LongUser));
         }
 
@@ -54,7 +54,7 @@ namespace QuabeLio.Tests
         public void InicioEnviaOComecoDoDia()
         {
             string saida = Depois(new[] { "tap Início", "type Movel 7", "type Km 1200" }.Concat(TudoBemMenosBateria).Concat(new[] { "type Observações pneu novo", "tap OK", "" }).ToArray());
-            Assert.Matches(@"Trans\.Begin .*KM=1200 X=38,7223 Y=-9,1393 Movel=7 Reboque= Agua=1 Gasoleo=1 Bateria=0 Pneu=1 Observacoes=pneu novo User=101 Accao=I", Diario);
+            Assert.Matches(@"Trans\.Begin .*KM=1200 X=38\.7223 Y=-9\.1393 Movel=7 Reboque= Agua=1 Gasoleo=1 Bateria=0 Pneu=1 Observacoes=pneu novo User=101 Accao=I", Diario);
             Assert.Contains("** Aviso: Dados registrados com sucesso [OK]", saida);
             Assert.StartsWith("\n== Principal", UltimoEcra(saida));
         }
@@ -73,7 +73,7 @@ namespace QuabeLio.Tests
         public void FimEnviaOFimDoDia()
         {
             string saida = Depois(new[] { "tap Fim", "type Km 1500" }.Concat(TudoBemMenosBateria).Concat(new[] { "tap OK", "", "" }).ToArray());
-            Assert.Matches(@"Trans\.End .*KM=1500 X=38,7223 Y=-9,1393 Agua=1 Bateria=0 Gasoleo=1 Pneu=1 Observacoes= Quantidade=0 User=101", Diario);
+            Assert.Matches(@"Trans\.End .*KM=1500 X=38\.7223 Y=-9\.1393 Agua=1 Bateria=0 Gasoleo=1 Pneu=1 Observacoes= Quantidade=0 User=101", Diario);
             Assert.StartsWith("\n== Principal", UltimoEcra(saida));
         }
 
@@ -89,8 +89,28 @@ namespace QuabeLio.Tests
         public void CombustivelEnviaOAbastecimentoComLitrosDecimais()
         {
             string saida = Depois("tap Combustível", "pick picker Gasóleo", "type Km 1600", "type Litros 12,5", "check depositoSimEntry", "type Número de documento 55", "tap OK", "");
-            Assert.Matches(@"Trans\.Gas .*KM=1600 X=38,7223 Y=-9,1393 Quantidade=12,5 Accao=C User=101 TipoCombustivel=G Cheio=1 Observacoes=55", Diario);
+            Assert.Matches(@"Trans\.Gas .*KM=1600 X=38\.7223 Y=-9\.1393 Quantidade=12\.5 Accao=C User=101 TipoCombustivel=G Cheio=1 Observacoes=55", Diario);
             Assert.StartsWith("\n== Principal", UltimoEcra(saida));
+        }
+
+        [Fact]
+        public void SemLocalizacaoInicioFimECombustivelAvisamENadaEnviam()
+        {
+            Environment.SetEnvironmentVariable("QUABELIO_LOCATION", null);
+            string saida = Depois(new[] { "tap Início", "type Movel 7", "type Km 1200" }.Concat(TudoBemMenosBateria).Concat(new[] { "tap OK", "", "tap Voltar", "tap Fim", "type Km 1500" })
+                .Concat(TudoBemMenosBateria).Concat(new[] { "tap OK", "", "tap Voltar", "tap Combustível", "type Km 1600", "type Litros 40", "check depositoSimEntry", "tap OK", "" }).ToArray());
+            Assert.Equal(3, Regex.Matches(saida, @"\*\* Aviso: Não foi possível obter a localização\. Ative a localização e tente de novo\. \[OK\]").Count);
+            Assert.StartsWith("\n== Combustivel", UltimoEcra(saida));
+            Assert.DoesNotMatch("Trans\\.(Location|Begin|End|Gas)", Diario);
+        }
+
+        [Fact]
+        public void CombustivelSemCentralAvisaQueNaoGuardouEFicaNaPagina()
+        {
+            string saida = Depois("tap Combustível", "type Km 1600", "type Litros 40", "check depositoSimEntry", "#central parada", "tap OK", "");
+            Assert.Contains("** Erro: Não guardado. Tente de novo, por favor. Caso continue, fale com a central. [OK]", saida);
+            Assert.DoesNotContain("Registrado com sucesso", saida);
+            Assert.StartsWith("\n== Combustivel", UltimoEcra(saida));
         }
 
         [Fact]

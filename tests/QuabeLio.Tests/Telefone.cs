@@ -47,7 +47,7 @@ namespace QuabeLio.Tests
         }
 
         // Arranca a app, escreve-lhe estas linhas como o utilizador e devolve tudo o que ela mostrou.
-        // "#espera N" deixa passar N segundos antes da linha seguinte.
+        // "#espera N" deixa passar N segundos antes da linha seguinte; "#central parada" desliga o serviço SOAP.
         public string Usar(params string[] linhas)
         {
             var ecra = new StringWriter();
@@ -58,7 +58,7 @@ namespace QuabeLio.Tests
                 {
                     CultureInfo.CurrentCulture = new CultureInfo("pt-PT");
                     Forms.Init();
-                    Forms.LoadApplication(new App(), new Roteiro(linhas), ecra);
+                    Forms.LoadApplication(new App(), new Roteiro(linhas, servico), ecra);
                 }
                 catch (Exception e)
                 {
@@ -91,17 +91,27 @@ namespace QuabeLio.Tests
         sealed class Roteiro : TextReader
         {
             readonly Queue<string> linhas;
+            readonly Servico servico;
 
-            public Roteiro(IEnumerable<string> linhas)
+            public Roteiro(IEnumerable<string> linhas, Servico servico)
             {
                 this.linhas = new Queue<string>(linhas);
+                this.servico = servico;
             }
 
             public override string ReadLine()
             {
-                while (linhas.Count > 0 && linhas.Peek().StartsWith("#espera "))
+                while (linhas.Count > 0 && linhas.Peek().StartsWith("#"))
                 {
-                    Thread.Sleep(TimeSpan.FromSeconds(int.Parse(linhas.Dequeue().Substring(8))));
+                    string linha = linhas.Dequeue();
+                    if (linha == "#central parada")
+                    {
+                        servico.Parar();
+                    }
+                    else
+                    {
+                        Thread.Sleep(TimeSpan.FromSeconds(int.Parse(linha.Substring(8))));
+                    }
                 }
                 return linhas.Count > 0 ? linhas.Dequeue() : null;
             }

@@ -55,7 +55,20 @@ private bool pneuNao;
         async Task<bool> SalvarDadosSOAP(string movel, string km, string reboque, string agua, string gasoleo, string bateria, string pneu, string observacoes)
         {
 
-            Location location = await Geolocation.GetLocationAsync();//info sobre a geolocalização
+            Location location = null;
+            try
+            {
+                location = await Geolocation.GetLocationAsync();//info sobre a geolocalização
+            }
+            catch (Exception)
+            {
+                // Sem permissão ou com a localização desligada: fica sem localização
+            }
+            if (location == null)
+            {
+                await DisplayAlert("Aviso", "Não foi possível obter a localização. Ative a localização e tente de novo.", "OK");
+                return false;
+            }
             // Get the latitude and longitude
             double latitude = location.Latitude;
             double longitude = location.Longitude;
@@ -69,18 +82,14 @@ private bool pneuNao;
             pneu = EscaparXml(pneu);
             observacoes = EscaparXml(observacoes);
 
-            XmlDocument soapEnvelopeXml = Sopa.CreateSoapEnvelope(Sopa.Envelope($"<Mob xmlns='http://api.service.example/'><Session>{Global.Sessao}</Session><job><xml ComId='{Sopa.Guido()}'><Action>Trans.Begin</Action><Version>1.0</Version><Query>Debit</Query><Empresa>{Global.Empresa}</Empresa><Session>{Global.Sessao}</Session><VatNumber>{Global.Contribuinte}</VatNumber><KM>{km}</KM><X>{latitude}</X><Y>{longitude}</Y><Movel>{movel}</Movel><Reboque>{reboque}</Reboque><Agua>{agua}</Agua><Gasoleo>{gasoleo}</Gasoleo><Bateria>{bateria}</Bateria><Pneu>{pneu}</Pneu><Observacoes>{observacoes}</Observacoes><User>{Global.Utilizador}</User><Accao>{Global.Accao}</Accao><Contribuinte>{Global.Contribuinte}</Contribuinte></xml></job></Mob>"));
+            XmlDocument soapEnvelopeXml = Sopa.CreateSoapEnvelope(Sopa.Envelope(FormattableString.Invariant($"<Mob xmlns='http://api.service.example/'><Session>{Global.Sessao}</Session><job><xml ComId='{Sopa.Guido()}'><Action>Trans.Begin</Action><Version>1.0</Version><Query>Debit</Query><Empresa>{Global.Empresa}</Empresa><Session>{Global.Sessao}</Session><VatNumber>{Global.Contribuinte}</VatNumber><KM>{km}</KM><X>{latitude}</X><Y>{longitude}</Y><Movel>{movel}</Movel><Reboque>{reboque}</Reboque><Agua>{agua}</Agua><Gasoleo>{gasoleo}</Gasoleo><Bateria>{bateria}</Bateria><Pneu>{pneu}</Pneu><Observacoes>{observacoes}</Observacoes><User>{Global.Utilizador}</User><Accao>{Global.Accao}</Accao><Contribuinte>{Global.Contribuinte}</Contribuinte></xml></job></Mob>")));
             HttpWebRequest webRequest = Sopa.CreateWebRequestPOST(Global.url, "http://api.service.example/Mob");
             Sopa.InsertSoapEnvelopeIntoWebRequest(soapEnvelopeXml, webRequest);
-
-            IAsyncResult asyncResult = webRequest.BeginGetResponse(null, null);
-
-            asyncResult.AsyncWaitHandle.WaitOne();
 
             try
             {
                 string soapResult;
-                WebResponse webResponse = webRequest.EndGetResponse(asyncResult);
+                WebResponse webResponse = await webRequest.GetResponseAsync();
                 using (StreamReader rd = new StreamReader(webResponse.GetResponseStream()))
                 {
                     soapResult = rd.ReadToEnd();

@@ -87,14 +87,10 @@ namespace QuabeLio.Views.Pages
 
             Sopa.InsertSoapEnvelopeIntoWebRequest(Sopa.CreateSoapEnvelope(soapenv), webRequest);
 
-            IAsyncResult asyncResult = webRequest.BeginGetResponse(null, null);
-
-            asyncResult.AsyncWaitHandle.WaitOne();
-
             try
             {
 
-                WebResponse webResponse = webRequest.EndGetResponse(asyncResult);
+                WebResponse webResponse = await webRequest.GetResponseAsync();
 
                 if (webResponse != null)
                 {

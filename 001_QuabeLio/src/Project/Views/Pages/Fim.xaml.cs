@@ -29,21 +29,32 @@ namespace QuabeLio.Views.Pages
         }
         private async Task<bool> SalvarDadosSOAP(string km, string agua, string gasoleo, string bateria, string pneu, string observacoes)
         {
-            var location = await Geolocation.GetLocationAsync();
+            Location location = null;
+            try
+            {
+                location = await Geolocation.GetLocationAsync();
+            }
+            catch (Exception)
+            {
+                // Sem permissão ou com a localização desligada: fica sem localização
+            }
+            if (location == null)
+            {
+                await DisplayAlert("Aviso", "Não foi possível obter a localização. Ative a localização e tente de novo.", "OK");
+                return false;
+            }
             double lat = location.Latitude;
             double lon = location.Longitude;
             string observacoesXml = System.Security.SecurityElement.Escape(observacoes);
 
-            XmlDocument soapEnvelopeXml = Sopa.CreateSoapEnvelope(Sopa.Envelope($@"<Mob xmlns='http://api.fleet-service.example/'><Session>{Global.Sessao}</Session><job><xml ComId='{Sopa.Guido()}'><Action>Trans.End</Action><Version>1.0</Version><Query>Debit</Query><VatNumber>{Global.Contribuinte}</VatNumber><Empresa>{Global.Empresa}</Empresa><Session>{Global.Sessao}</Session><KM>{km}</KM><X>{lat}</X><Y>{lon}</Y><Agua>{agua}</Agua><Bateria>{bateria}</Bateria><Gasoleo>{gasoleo}</Gasoleo><Pneu>{pneu}</Pneu><Observacoes>{observacoesXml}</Observacoes><Quantidade>0</Quantidade><User>{Global.Utilizador}</User></xml></job></Mob>"));
+            XmlDocument soapEnvelopeXml = Sopa.CreateSoapEnvelope(Sopa.Envelope(FormattableString.Invariant($@"<Mob xmlns='http://api.fleet-service.example/'><Session>{Global.Sessao}</Session><job><xml ComId='{Sopa.Guido()}'><Action>Trans.End</Action><Version>1.0</Version><Query>Debit</Query><VatNumber>{Global.Contribuinte}</VatNumber><Empresa>{Global.Empresa}</Empresa><Session>{Global.Sessao}</Session><KM>{km}</KM><X>{lat}</X><Y>{lon}</Y><Agua>{agua}</Agua><Bateria>{bateria}</Bateria><Gasoleo>{gasoleo}</Gasoleo><Pneu>{pneu}</Pneu><Observacoes>{observacoesXml}</Observacoes><Quantidade>0</Quantidade><User>{Global.Utilizador}</User></xml></job></Mob>")));
             HttpWebRequest webRequest = Sopa.CreateWebRequestPOST(Global.url, "http://api.fleet-service.example/Mob");
 
             Sopa.InsertSoapEnvelopeIntoWebRequest(soapEnvelopeXml, webRequest);
-            IAsyncResult asyncResult = webRequest.BeginGetResponse(null, null);
-            asyncResult.AsyncWaitHandle.WaitOne();
 
             try
             {
-                WebResponse webResponse = webRequest.EndGetResponse(asyncResult);
+                WebResponse webResponse = await webRequest.GetResponseAsync();
                 string soapResult;
                 using (StreamReader rd = new StreamReader(webResponse.GetResponseStream()))
                 {

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Net;
 using System.Xml;
 using System.Security;
@@ -39,7 +40,20 @@ namespace QuabeLio.Views.Pages
             string tipoCombustivel = picker.SelectedItem?.ToString();
 
             // Obtenha a localização atual do dispositivo
-            var location = await Geolocation.GetLocationAsync();
+            Location location = null;
+            try
+            {
+                location = await Geolocation.GetLocationAsync();
+            }
+            catch (Exception)
+            {
+                // Sem permissão ou com a localização desligada: fica sem localização
+            }
+            if (location == null)
+            {
+                await DisplayAlert("Aviso", "Não foi possível obter a localização. Ative a localização e tente de novo.", "OK");
+                return;
+            }
             double latitude = location.Latitude;
             double longitude = location.Longitude;
 
@@ -73,7 +87,7 @@ namespace QuabeLio.Views.Pages
                 }
                 Global.Accao = "C"; // Guardar na base de dados
 
-                XmlDocument soapEnvelope = Sopa.CreateSoapEnvelope(Sopa.Envelope(string.Format(
+                XmlDocument soapEnvelope = Sopa.CreateSoapEnvelope(Sopa.Envelope(string.Format(CultureInfo.InvariantCulture,
                     "<Mob xmlns='http://api.service.example/'>\r\n" +
                     "                    <Session>{0}</Session>\r\n" +
                     "                    <job>\r\n" +
@@ -102,7 +116,16 @@ namespace QuabeLio.Views.Pages
 
                 HttpWebRequest webRequest = Sopa.CreateWebRequestPOST(Global.url, "http://api.service.example/Mob");
                 Sopa.InsertSoapEnvelopeIntoWebRequest(soapEnvelope, webRequest);
-                webRequest.BeginGetResponse(null, null).AsyncWaitHandle.WaitOne();
+                try
+                {
+                    (await webRequest.GetResponseAsync()).Close();
+                }
+                catch (WebException)
+                {
+                    Sopa.FecharSoap(webRequest);
+                    await DisplayAlert("Erro", "Não guardado. Tente de novo, por favor. Caso continue, fale com a central.", "OK");
+                    return;
+                }
                 await DisplayAlert("Aviso", "Registrado com sucesso", "OK");
                 Sopa.FecharSoap(webRequest);
                 App.Current.MainPage = new Principal();

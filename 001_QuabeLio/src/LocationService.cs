@@ -1,5 +1,6 @@
 using System;
 using System.Net;
+using System.Threading.Tasks;
 using System.Xml;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -19,6 +20,19 @@ namespace QuabeLio
                 EnviarLocalizacao();
                 return true;
             });
+        }
+
+        // A posição do telefone; null sem posição, sem permissão ou com a localização desligada
+        public static async Task<Location> LerLocalizacao()
+        {
+            try
+            {
+                return await Geolocation.GetLocationAsync();
+            }
+            catch (Exception)
+            {
+                return null;
+            }
         }
 
         private async void EnviarLocalizacao()

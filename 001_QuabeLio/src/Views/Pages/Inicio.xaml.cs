@@ -55,15 +55,7 @@ private bool pneuNao;
         async Task<bool> SalvarDadosSOAP(string movel, string km, string reboque, string agua, string gasoleo, string bateria, string pneu, string observacoes)
         {
 
-            Location location = null;
-            try
-            {
-                location = await Geolocation.GetLocationAsync();//info sobre a geolocalização
-            }
-            catch (Exception)
-            {
-                // Sem permissão ou com a localização desligada: fica sem localização
-            }
+            Location location = await LocationService.LerLocalizacao();//info sobre a geolocalização
             if (location == null)
             {
                 await DisplayAlert("Aviso", "Não foi possível obter a localização. Ative a localização e tente de novo.", "OK");

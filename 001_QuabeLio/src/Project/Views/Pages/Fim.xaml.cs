@@ -29,15 +29,7 @@ namespace QuabeLio.Views.Pages
         }
         private async Task<bool> SalvarDadosSOAP(string km, string agua, string gasoleo, string bateria, string pneu, string observacoes)
         {
-            Location location = null;
-            try
-            {
-                location = await Geolocation.GetLocationAsync();
-            }
-            catch (Exception)
-            {
-                // Sem permissão ou com a localização desligada: fica sem localização
-            }
+            Location location = await LocationService.LerLocalizacao();
             if (location == null)
             {
                 await DisplayAlert("Aviso", "Não foi possível obter a localização. Ative a localização e tente de novo.", "OK");

@@ -40,15 +40,7 @@ namespace QuabeLio.Views.Pages
             string tipoCombustivel = picker.SelectedItem?.ToString();
 
             // Obtenha a localização atual do dispositivo
-            Location location = null;
-            try
-            {
-                location = await Geolocation.GetLocationAsync();
-            }
-            catch (Exception)
-            {
-                // Sem permissão ou com a localização desligada: fica sem localização
-            }
+            Location location = await LocationService.LerLocalizacao();
             if (location == null)
             {
                 await DisplayAlert("Aviso", "Não foi possível obter a localização. Ative a localização e tente de novo.", "OK");

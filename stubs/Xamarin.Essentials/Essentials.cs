@@ -70,13 +70,15 @@ namespace Xamarin.Essentials
         // Null when nothing was kept under that key.
         public static Task<string> GetAsync(string key)
         {
-            return Task.FromResult(File.Exists(PathOf(key)) ? File.ReadAllText(PathOf(key)) : null);
+            string path = PathOf(key);
+            return Task.FromResult(File.Exists(path) ? File.ReadAllText(path) : null);
         }
 
         public static Task SetAsync(string key, string value)
         {
-            Directory.CreateDirectory(Path.GetDirectoryName(PathOf(key)));
-            File.WriteAllText(PathOf(key), value);
+            string path = PathOf(key);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, value);
             return Task.CompletedTask;
         }
     }

@@ -1,7 +1,11 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Text;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using QuabeLio.Models;
 using SQLite;
 using Xunit;
@@ -163,6 +167,41 @@ namespace QuabeLio.Tests
             string saida = Usar(Entrar102.Concat(new[] { "tap Próximo", "" }).ToArray());
             Assert.Contains("** Aviso: Não foi possível localizar um frete [Ok]", saida);
             Assert.StartsWith("\n== Principal", UltimoEcra(saida));
+        }
+
+        [Fact]
+        public void ProximoComARedeLentaNaoPrendeAAppEnquantoEsperaPeloFrete()
+        {
+            // Uma rede lenta entre o telefone e a central: o pedido do próximo frete leva 12 segundos a chegar
+            string central = Environment.GetEnvironmentVariable("QUABELIO_URL");
+            int porta = PortaLivre();
+            var rede = new HttpListener();
+            rede.Prefixes.Add($"http://127.0.0.1:{porta}/");
+            rede.Start();
+            Environment.SetEnvironmentVariable("QUABELIO_URL", $"http://127.0.0.1:{porta}/service.asmx");
+            var cliente = new HttpClient();
+            Task.Run(async () =>
+            {
+                while (rede.IsListening)
+                {
+                    HttpListenerContext pedido = await rede.GetContextAsync();
+                    _ = Task.Run(async () =>
+                    {
+                        string corpo = new StreamReader(pedido.Request.InputStream).ReadToEnd();
+                        await Task.Delay(corpo.Contains("Trans.GetNextFreight") ? 12000 : 0);
+                        HttpResponseMessage resposta = await cliente.PostAsync(central, new StringContent(corpo, Encoding.UTF8, "text/xml"));
+                        pedido.Response.StatusCode = (int)resposta.StatusCode;
+                        pedido.Response.OutputStream.Write(await resposta.Content.ReadAsByteArrayAsync());
+                        pedido.Response.Close();
+                    });
+                }
+            });
+
+            string ecra = UltimoEcra(Depois("tap Próximo"));
+            rede.Close();
+            Assert.Contains("OS 1003\n", ecra);
+            // A posição do temporizador (aos 10 segundos) vai enquanto o frete ainda não chegou
+            Assert.Equal(new[] { "Location", "Location", "GetNextFreight" }, Regex.Matches(Diario, @"Trans\.(\w+)").Select(m => m.Groups[1].Value));
         }
     }
 }

@@ -5,6 +5,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System.Xml.Linq;
 using System.Net;
+using System.Threading.Tasks;
 
 
 
@@ -18,34 +19,40 @@ namespace QuabeLio.Views.Pages
         {
             InitializeComponent();
             voltarbtn.Clicked += VoltarButton_Clicked;
-            PegarDadosFrete();
+            MostrarFrete();
 
-            fretemotorista.Text = "OS " + agenda.ToString();
-
-            if (telemovelorigem.Text == "" || telemovelorigem.Text == "-")
+            // Espera pelo frete sem prender a página
+            async void MostrarFrete()
             {
-                telemovelorigem.Text = "Telemovel: ";
-            }
+                await PegarDadosFrete();
 
-            if (telemoveldestino.Text == "" || telemoveldestino.Text == "-")
-            {
-                telemoveldestino.Text = "Telemovel: ";
-            }
+                fretemotorista.Text = "OS " + agenda.ToString();
 
-            if (telefoneorigem.Text == "" || telefoneorigem.Text == "-")
-            {
-                telefoneorigem.Text = "Telefone: ";
-            }
+                if (telemovelorigem.Text == "" || telemovelorigem.Text == "-")
+                {
+                    telemovelorigem.Text = "Telemovel: ";
+                }
 
-            if (telefonedestino.Text == "" || telefonedestino.Text == "-")
-            {
-                telefonedestino.Text = "Telefone: ";
-            }
+                if (telemoveldestino.Text == "" || telemoveldestino.Text == "-")
+                {
+                    telemoveldestino.Text = "Telemovel: ";
+                }
 
-            VerificarFrete();
+                if (telefoneorigem.Text == "" || telefoneorigem.Text == "-")
+                {
+                    telefoneorigem.Text = "Telefone: ";
+                }
+
+                if (telefonedestino.Text == "" || telefonedestino.Text == "-")
+                {
+                    telefonedestino.Text = "Telefone: ";
+                }
+
+                VerificarFrete();
+            }
         }
 
-        public void PegarDadosFrete()
+        public async Task PegarDadosFrete()
         {
             XmlDocument soapEnvelopeXml = Sopa.CreateSoapEnvelope(Sopa.Envelope(
                 "<Mob xmlns='http://api.fretes.example/'><Session>" + Global.Sessao + "</Session><job>" +
@@ -60,13 +67,10 @@ namespace QuabeLio.Views.Pages
             HttpWebRequest webRequest = Sopa.CreateWebRequestPOST(Global.url, "http://api.fretes.example/Mob");
             Sopa.InsertSoapEnvelopeIntoWebRequest(soapEnvelopeXml, webRequest);
 
-            IAsyncResult asyncResult = webRequest.BeginGetResponse(null, null);
-            asyncResult.AsyncWaitHandle.WaitOne();
-
             try
             {
                 String soapResult;
-                using (var reader = new StreamReader(webRequest.EndGetResponse(asyncResult).GetResponseStream()))
+                using (var reader = new StreamReader((await webRequest.GetResponseAsync()).GetResponseStream()))
                 {
                     soapResult = reader.ReadToEnd();
                 }

@@ -169,10 +169,12 @@ namespace QuabeLio.Tests
             Assert.StartsWith("\n== Principal", UltimoEcra(saida));
         }
 
-        [Fact]
-        public void ProximoComARedeLentaNaoPrendeAAppEnquantoEsperaPeloFrete()
+        [Theory]
+        [InlineData("Próximo", "GetNextFreight", "OS 1003\n")]
+        [InlineData("Histórico", "GetHistory", "1001 | Lisboa | Porto | 2026-11-03\n")]
+        public void ProximoEHistoricoComARedeLentaNaoPrendemAAppEnquantoEsperamPelaCentral(string pagina, string acao, string esperado)
         {
-            // Uma rede lenta entre o telefone e a central: o pedido do próximo frete leva 12 segundos a chegar
+            // Uma rede lenta entre o telefone e a central: o pedido da página leva 12 segundos a chegar
             string central = Environment.GetEnvironmentVariable("QUABELIO_URL");
             int porta = PortaLivre();
             var rede = new HttpListener();
@@ -188,7 +190,7 @@ namespace QuabeLio.Tests
                     _ = Task.Run(async () =>
                     {
                         string corpo = new StreamReader(pedido.Request.InputStream).ReadToEnd();
-                        await Task.Delay(corpo.Contains("Trans.GetNextFreight") ? 12000 : 0);
+                        await Task.Delay(corpo.Contains("Trans." + acao) ? 12000 : 0);
                         HttpResponseMessage resposta = await cliente.PostAsync(central, new StringContent(corpo, Encoding.UTF8, "text/xml"));
                         pedido.Response.StatusCode = (int)resposta.StatusCode;
                         pedido.Response.OutputStream.Write(await resposta.Content.ReadAsByteArrayAsync());
@@ -197,11 +199,11 @@ namespace QuabeLio.Tests
                 }
             });
 
-            string ecra = UltimoEcra(Depois("tap Próximo"));
+            string ecra = UltimoEcra(Depois("tap " + pagina));
             rede.Close();
-            Assert.Contains("OS 1003\n", ecra);
-            // A posição do temporizador (aos 10 segundos) vai enquanto o frete ainda não chegou
-            Assert.Equal(new[] { "Location", "Location", "GetNextFreight" }, Regex.Matches(Diario, @"Trans\.(\w+)").Select(m => m.Groups[1].Value));
+            Assert.Contains(esperado, ecra);
+            // A posição do temporizador (aos 10 segundos) vai enquanto a resposta ainda não chegou
+            Assert.Equal(new[] { "Location", "Location", acao }, Regex.Matches(Diario, @"Trans\.(\w+)").Select(m => m.Groups[1].Value));
         }
     }
 }

@@ -21,9 +21,15 @@ namespace QuabeLio.Views.Pages
         {
             InitializeComponent();
 
-            historico = PegarHistorico();
-            historicoAtualizado = historico; //inicializando para poder usar sem dar erro
-            AtualizarTabela();
+            MostrarHistorico();
+
+            // Espera pelo histórico sem prender a página
+            async void MostrarHistorico()
+            {
+                historico = await PegarHistorico();
+                historicoAtualizado = historico; //inicializando para poder usar sem dar erro
+                AtualizarTabela();
+            }
 
             pesquisa.TextChanged += CampoPesquisaEntry_TextChanged;
             voltarpaginabtn.Clicked += VoltarButton_Clicked;
@@ -195,7 +201,7 @@ namespace QuabeLio.Views.Pages
 
 
 
-        private List<Historico2> PegarHistorico()
+        private async Task<List<Historico2>> PegarHistorico()
         {
             XmlDocument soapEnvelopeXml = Sopa.CreateSoapEnvelope(Sopa.Envelope("<Mob xmlns='http://api.servico.example/'><Session>" + Global.Sessao + "</Session><job><xml ComId='" + Sopa.Guido() + "'><Action>Trans.GetHistory</Action>" +
                 "<Empresa>" + Global.Empresa + "</Empresa>" +
@@ -206,7 +212,7 @@ namespace QuabeLio.Views.Pages
             Sopa.InsertSoapEnvelopeIntoWebRequest(soapEnvelopeXml, webRequest);
             try
             {
-                using (WebResponse response = webRequest.GetResponse())
+                using (WebResponse response = await webRequest.GetResponseAsync())
                 {
                     using (var rd = new StreamReader(response.GetResponseStream()))
                     {
